@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// just for no empty script on gameobject
+/// </summary>
+public class Magic : ScriptableObject
+{
+
+}

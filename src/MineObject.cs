@@ -1,0 +1,50 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class MineObject : MonoBehaviour
+{
+    public GameObject car;
+    public GameObject explosion;
+    bool canExplosion;
+    float radius = 5.0F;
+    float power = 350000.0F;
+
+    private void OnEnable()
+    {
+        // The mine is disarmed on every enable and arms 1 second later. This stops it going off
+        // from contacts made as it is placed.
+        canExplosion = false;
+        StartCoroutine(DelayToExplosion());
+    }
+
+    IEnumerator DelayToExplosion()
+    {
+        yield return new WaitForSeconds(1f);
+        canExplosion = true;
+    }
+
+
+    public void ExplosionThis()
+    {
+        GameObject go = (GameObject)Instantiate(explosion, transform.position, transform.rotation);
+        go.transform.position = transform.position;
+        // The mine is removed so it can only explode once.
+        Destroy(gameObject);
+    }
+
+
+    private void OnCollisionEnter(Collision collision)
+    {
+        if(canExplosion)
+        {
+            // Only objects tagged "Player" or "enemie" set it off.
+            if (collision.gameObject.tag == "Player" || collision.gameObject.tag == "enemie")
+            {
+                ExplosionThis();
+            }
+        }
+    }
+
+
+}
