@@ -259,6 +259,13 @@ public class CarCharacteristics : MonoBehaviour
                     activeDamage = selfGuidedRocket.GetComponent<SelfGuidedWeapon>().damageBullet;
                     break;
                 }
+            case 10:
+                {
+                    _type = Characteristics.weaponType.special;
+                    if (specialWeapon != null)
+                        specialWeapon.SetActive(true);
+                    break;
+                }
         }
     }
 

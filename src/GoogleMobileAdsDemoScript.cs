@@ -106,6 +106,7 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour
     {
         RequestBanner();
         RequestInterstitial();
+        RequestRewardBasedVideo();
     }
     /// <summary>
     /// Builds a new bottom banner of the standard size and starts loading it; the handlers attach

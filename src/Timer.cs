@@ -55,7 +55,7 @@ public class Timer : MonoBehaviour {
         if (!isInit)
             return;
          if (timerValue > 0) {
-            TimeSpan elapsedTime = new TimeSpan (stopwatchP.ElapsedTicks);
+            TimeSpan elapsedTime = stopwatchP.Elapsed;
             oldTime = elapsedTime.Seconds;
 
             // Counts down on a change of the seconds component, so pausing the stopwatch pauses

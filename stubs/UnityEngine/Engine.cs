@@ -61,10 +61,11 @@ namespace UnityEngine
             EndOfFrame();
         }
 
-        /// <summary>Forgets every object, scene, prefab and timer, as a fresh start of the program.</summary>
+        /// <summary>Quits (every object gets OnDisable and OnDestroy) and forgets every scene, prefab and
+        /// timer, so the next scene loaded is a fresh start of the program.</summary>
         public static void Reset()
         {
-            foreach (GameObject go in objects.ToArray()) MarkDestroyed(go);
+            foreach (GameObject go in objects.ToArray()) if (go.transform.parent is null) DestroyNow(go);
             foreach (Object prefab in prefabs.Values) prefab.destroyed = true;
             objects.Clear();
             scenes.Clear();

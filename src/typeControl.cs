@@ -1,0 +1,12 @@
+/// <summary>
+/// Kind of a control layout (TypeControls.currentTypeControl).
+/// </summary>
+public enum typeControl
+{
+    joisticLeft,
+    joisticRight,
+    buttonsAutoShot,
+    buttonsSimple,
+    buttonAutogas,
+    joysticStatic
+}

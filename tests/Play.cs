@@ -1,0 +1,43 @@
+// Drives the real game as the start program joins it: its scene builders and prefabs, frames of a
+// fixed length, and taps made with the start program's own commands.
+using System;
+using System.IO;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public static class Play
+{
+    static Play()
+    {
+        Environment.SetEnvironmentVariable("PLAYERPREFS", Path.Combine(Path.GetTempPath(), "tests-playerprefs-" + Environment.ProcessId + ".json"));
+    }
+
+    /// <summary>A new start of the program: a first launch unless keepPrefs; waits for the menu.</summary>
+    public static void Start(bool keepPrefs = false)
+    {
+        Engine.Reset();
+        if (!keepPrefs) PlayerPrefs.DeleteAll();
+        StartInitialiser.isInitiate = false;
+        Scenes.Register();
+        SceneManager.LoadScene("StartScene");
+        Wait(1);
+        Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
+    }
+
+    public static void Wait(float seconds) { Commands.Wait(seconds); }
+
+    /// <summary>A typed command, as the start program takes it; it must succeed.</summary>
+    public static string Tap(string command)
+    {
+        string result = Commands.Run(command);
+        Assert.False(result.StartsWith("error") || result.StartsWith("unknown"), command + ": " + result);
+        return result;
+    }
+
+    public static T Show<T>(string path) { return (T)Commands.Show(path); }
+
+    public static string Scene { get { return SceneManager.GetActiveScene().name; } }
+}
