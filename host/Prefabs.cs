@@ -41,8 +41,8 @@ public static class Prefabs
             LeaderboardRow.back.AddComponent<Image>();
             LeaderboardRow.playerBack.SetActive(false);
 
-            PlayerCars = Enumerable.Range(0, cars).Select(i => Car("PlayerCar" + i, "Player", i)).ToList();
-            EnemyCars = Enumerable.Range(0, cars).Select(i => Car("EnemyCar" + i, "enemie", 0)).ToList();
+            PlayerCars = Enumerable.Range(0, cars).Select(i => Car("PlayerCar" + i, "Player", i, 1)).ToList();
+            EnemyCars = Enumerable.Range(0, cars).Select(i => Car("EnemyCar" + i, "enemie", 0, 0.2f)).ToList();
 
             for (int i = 0; i < levelItems.Count; i++)
             {
@@ -56,8 +56,9 @@ public static class Prefabs
     }
 
     /// <summary>A car: the controller, body, stats, health, every weapon slot (off until chosen) and
-    /// a collider child tagged like the car. Car 1 carries the nitro, car 2 the flamethrower.</summary>
-    static RCC_CarControllerV3 Car(string name, string tag, int special)
+    /// a collider child tagged like the car. Car 1 carries the nitro, car 2 the flamethrower. The bots'
+    /// weapons hit with a part of the player's damage, four of them being on one.</summary>
+    static RCC_CarControllerV3 Car(string name, string tag, int special, float strength)
     {
         GameObject car = Build.Make(name, null, tag);
         var controller = car.AddComponent<RCC_CarControllerV3>();
@@ -70,14 +71,14 @@ public static class Prefabs
         stats.spark = Spark;
         stats.redSphere = RedSphere;
 
-        stats.minigun = Weapon<Minigun>(car, 10, 50, 5);
-        stats.bigGun = Weapon<BigGun>(car, 20, 50, 3);
-        stats.rocket1 = Weapon<Rocket1Gun>(car, 60, 70, 1);
-        stats.Saw = Weapon<Saw>(car, 30, 6, 4);
-        stats.machinegun = Weapon<Machinegun>(car, 8, 50, 8);
-        stats.Jackhammer = Weapon<Jackhammer>(car, 40, 6, 2);
-        stats.rpk = Weapon<RPK>(car, 12, 60, 6);
-        stats.selfGuidedRocket = Weapon<SelfGuidedWeapon>(car, 80, 70, 1);
+        stats.minigun = Weapon<Minigun>(car, 10 * strength, 50, 5);
+        stats.bigGun = Weapon<BigGun>(car, 20 * strength, 50, 3);
+        stats.rocket1 = Weapon<Rocket1Gun>(car, 60 * strength, 70, 1);
+        stats.Saw = Weapon<Saw>(car, 30 * strength, 6, 4);
+        stats.machinegun = Weapon<Machinegun>(car, 8 * strength, 50, 8);
+        stats.Jackhammer = Weapon<Jackhammer>(car, 40 * strength, 6, 2);
+        stats.rpk = Weapon<RPK>(car, 12 * strength, 60, 6);
+        stats.selfGuidedRocket = Weapon<SelfGuidedWeapon>(car, 80 * strength, 70, 1);
         stats.tnt = Weapon<Mine>(car, 100, 0, 0.5f);
         stats.tnt.GetComponent<Mine>().mine = Mine;
         stats.firegun = Weapon<Firegun>(car, 0, 10, 5);

@@ -21,10 +21,21 @@ public static class Play
         Engine.Reset();
         if (!keepPrefs) PlayerPrefs.DeleteAll();
         StartInitialiser.isInitiate = false;
+        UnityEngine.Random.InitState(7);
         Scenes.Register();
         SceneManager.LoadScene("StartScene");
         Wait(1);
         Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
+    }
+
+    /// <summary>Starts a level from the level picker, as the player does, and lets the cars spawn.</summary>
+    public static void Race(int level = 0)
+    {
+        Start();
+        Tap("call LevelChange.ChangeLevel " + level + " false");
+        Tap("call LevelChange.StartGame");
+        Wait(1.5f);
+        Assert.Equal(StartInitialiser.Instance._levelData.levelList[level].sceneName, Scene);
     }
 
     public static void Wait(float seconds) { Commands.Wait(seconds); }
