@@ -64,6 +64,7 @@ public class Controls : MonoBehaviour
                 break;
         }
         Prefs.SetIntPrefs (Prefs.activeControl, _typeControlObject);
+        currentControl = _typeControlObject;
         
         controlsList[_typeControlObject].SetActive(true);
         // Dashboard writes to the labels of whichever layout is active, so they are re-pointed on
