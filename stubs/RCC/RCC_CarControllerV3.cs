@@ -22,6 +22,9 @@ public class RCC_CarControllerV3 : MonoBehaviour {
     private float turnSpeed = 100f;//градусов в секунду при полном повороте руля
 
     void Awake() {
+        // The engine runs from Awake; the game's CarCharacteristics.OnEnable toggles it off until
+        // Main3D starts each car after its own short delay.
+        engineRunning = true;
         if (carCharacteristics == null) {
             carCharacteristics = GetComponent<CarCharacteristics>();
         }
