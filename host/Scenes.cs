@@ -209,8 +209,10 @@ public static class Scenes
         main.redSphere = Prefabs.RedSphere;
     }
 
+    /// <summary>Labels under one of OverGame's groups, which stays faded out until OverGame fades it in.</summary>
     static void Under(CanvasGroup group, params Text[] labels)
     {
+        group.alpha = 0;
         foreach (Text label in labels) label.transform.SetParent(group.transform, false);
     }
 
