@@ -78,7 +78,8 @@ public static class Prefabs
         stats.machinegun = Weapon<Machinegun>(car, 8 * strength, 50, 8);
         stats.Jackhammer = Weapon<Jackhammer>(car, 40 * strength, 6, 2);
         stats.rpk = Weapon<RPK>(car, 12 * strength, 60, 6);
-        stats.selfGuidedRocket = Weapon<SelfGuidedWeapon>(car, 80 * strength, 70, 1);
+        // 60 from the car keeps a target inside the 70 from the camera (8 behind) that AIMPosition aims within.
+        stats.selfGuidedRocket = Weapon<SelfGuidedWeapon>(car, 80 * strength, 60, 1);
         stats.tnt = Weapon<Mine>(car, 100, 0, 0.5f);
         stats.tnt.GetComponent<Mine>().mine = Mine;
         stats.firegun = Weapon<Firegun>(car, 0, 10, 5);
@@ -93,6 +94,8 @@ public static class Prefabs
             flame.fire2 = Build.Make<ParticleSystem>("fire2", flame.transform);
             flame.fire3 = Build.Make<ParticleSystem>("fire3", flame.transform);
             flame.fireCollider = FireZone(flame.transform);
+            flame.damageBullet = 0;//it burns through its FireCollider only, as the Firegun does
+            flame.range = 10;
             flame.firegunSource = flame.gameObject.AddComponent<AudioSource>();
             flame.firegunClips = Clips("flame", 6).ToList();
             stats.specialWeapon = flame.gameObject;
