@@ -19,6 +19,7 @@ public class RCC_CarControllerV3 : MonoBehaviour {
 
     internal bool engineRunning;
     private float speed;//текущая скорость, м/с
+    private Vector3 driven;//the velocity Drive last gave the body
     private float turnSpeed = 100f;//градусов в секунду при полном повороте руля
 
     void Awake() {
@@ -47,6 +48,7 @@ public class RCC_CarControllerV3 : MonoBehaviour {
     public void RestartCar() {
         transform.rotation = Quaternion.Euler(0f, transform.eulerAngles.y, 0f);
         speed = 0f;
+        driven = Vector3.zero;
         if (rigid != null) {
             rigid.velocity = Vector3.zero;
         }
@@ -86,9 +88,13 @@ public class RCC_CarControllerV3 : MonoBehaviour {
         }
         transform.Rotate(0f, steer * turnSpeed * Time.deltaTime, 0f);
         if (rigid != null) {
+            // A push from outside (an explosion) stays on the body along the ground and dies away.
+            Vector3 push = rigid.velocity - driven;
+            push.y = 0f;
             Vector3 forward = transform.forward;
             forward.y = 0f;
-            rigid.velocity = forward.normalized * speed;
+            driven = forward.normalized * speed;
+            rigid.velocity = driven + push * Mathf.Max(0f, 1f - Time.deltaTime);
         }
     }
 
