@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -9,7 +8,6 @@ public class ArenaTests
     static RCC_CarControllerV3 Player { get { return Main3D.Instance.playerCar; } }
     static RCC_CarControllerV3 Bot(int i) { return Main3D.Instance.carsOnTrack[i].GetComponent<RCC_CarControllerV3>(); }
     static float Bar { get { return Dashboard.Instance.playerHealthSlider.GetComponent<Slider>().value; } }
-    static float Hp(RCC_CarControllerV3 car) { return (float)typeof(Health).GetField("health", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(car.carHealth); }
     static float Tilt(RCC_CarControllerV3 car) { return car.transform.eulerAngles.z; }
     static T[] All<T>() where T : Object { return Object.FindObjectsOfType<T>(); }
 
@@ -18,21 +16,9 @@ public class ArenaTests
     static void QuietRace()
     {
         Play.Race();
-        for (int i = 1; i < 5; i++)
-        {
-            Bot(i).canControl = false;
-            Bot(i).carCharacteristics.dontShoot = true;
-            Put(Bot(i), -90, -90 + 8 * i);
-        }
+        Play.Quiet();
+        for (int i = 1; i < 5; i++) Play.Put(Bot(i), -90, -90 + 8 * i);
         Play.Wait(0.6f);
-    }
-
-    /// <summary>Puts a car, standing still, at a point, heading and tilt.</summary>
-    static void Put(RCC_CarControllerV3 car, float x, float z, float heading = 0, float tilt = 0)
-    {
-        car.RestartCar();
-        car.transform.position = new Vector3(x, 0, z);
-        car.transform.rotation = Quaternion.Euler(0, heading, tilt);
     }
 
     static void Drive(float seconds)
@@ -61,7 +47,7 @@ public class ArenaTests
         Assert.False(point.isEmpty);
         Player.carHealth.TakeDamage(300);
         Assert.True(Bar < 1);
-        Put(Player, pickup.transform.position.x, pickup.transform.position.z + 10, 180);
+        Play.Put(Player, pickup.transform.position.x, pickup.transform.position.z + 10, 180);
         Drive(1);
         Assert.Equal(1f, Bar);
         Assert.True(point.isEmpty);
@@ -86,9 +72,9 @@ public class ArenaTests
         Assert.All(All<HealthPosition>(), p => Assert.False(p.isEmpty));
 
         HealthPosition freed = pickups[1]._position;
-        Put(Player, freed.transform.position.x, freed.transform.position.z + 10, 180);
+        Play.Put(Player, freed.transform.position.x, freed.transform.position.z + 10, 180);
         Drive(1);
-        Put(Player, 0, 60);
+        Play.Put(Player, 0, 60);
         Assert.True(freed.isEmpty);
         Play.Wait(10);
         Assert.Equal(3, All<HealthRecovery>().Length);
@@ -102,19 +88,19 @@ public class ArenaTests
         ExplozionBarrel barrel = All<ExplozionBarrel>().First(b => b.transform.position.x < 0);
         Vector3 at = barrel.transform.position;
         RCC_CarControllerV3 near = Bot(1), far = Bot(2);
-        Put(near, at.x + 15, at.z);
-        Put(far, at.x + 40, at.z);
-        float bar = Bar, nearHp = Hp(near), farHp = Hp(far);
-        Put(Player, at.x, at.z + 12, 180);
+        Play.Put(near, at.x + 15, at.z);
+        Play.Put(far, at.x + 40, at.z);
+        float bar = Bar, nearHp = Play.Hp(near), farHp = Play.Hp(far);
+        Play.Put(Player, at.x, at.z + 12, 180);
         Drive(1.2f);
         Play.Wait(1);
 
         Assert.True(barrel == null);
         Assert.Contains(All<Explosion>(), e => e.transform.position == at);
         Assert.InRange((bar - Bar) * Player.carHealth.maxHealth, 49.9f, 99.1f);
-        Assert.InRange(nearHp - Hp(near), 50, 99);
+        Assert.InRange(nearHp - Play.Hp(near), 50, 99);
         Assert.True(near.transform.position.x > at.x + 15.2f);
-        Assert.Equal(farHp, Hp(far));
+        Assert.Equal(farHp, Play.Hp(far));
         Assert.Equal(at.x + 40, far.transform.position.x);
     }
 
@@ -138,8 +124,8 @@ public class ArenaTests
     {
         QuietRace();
         GameObject mine = Object.Instantiate(Prefabs.Mine, new Vector3(0, 0, 25), Quaternion.identity);
-        Put(Bot(1), 3, 25);
-        Put(Bot(2), 10, 25);
+        Play.Put(Bot(1), 3, 25);
+        Play.Put(Bot(2), 10, 25);
         Play.Wait(1.1f);
         Drive(1.2f);
         Play.Wait(0.5f);
@@ -170,7 +156,7 @@ public class ArenaTests
     public void DrivingIntoAWallLetsTheCameraGoThenPutsThePlayerBackTwoSecondsLater()
     {
         QuietRace();
-        Put(Player, 0, -100, 180, 20);
+        Play.Put(Player, 0, -100, 180, 20);
         Drive(0.8f);
         Assert.Null(Play.Show<Transform>("RCC_Camera.playerCar"));
         Play.Wait(1.8f);
@@ -190,7 +176,7 @@ public class ArenaTests
         QuietRace();
         RCC_CarControllerV3 car = bot ? Bot(1) : Player;
         Vector3 at = All<Collider>().First(c => c.name == zone && c.isTrigger).transform.position;
-        Put(car, at.x, at.z, 90, 20);
+        Play.Put(car, at.x, at.z, 90, 20);
         Play.Wait(0.1f);
         Assert.Equal(putBack ? 0 : 20, Tilt(car), 1);
         Assert.Same(Player.transform, Play.Show<Transform>("RCC_Camera.playerCar"));
@@ -200,7 +186,7 @@ public class ArenaTests
     public void ASparkRemovesItselfHalfASecondAfterItAppears()
     {
         QuietRace();
-        Put(Bot(1), 0, 20);
+        Play.Put(Bot(1), 0, 20);
         Play.Tap("key T down");
         for (int i = 0; i < 60 && All<Spark>().Length == 0; i++) Play.Wait(1f / 30);
         Play.Tap("key T up");

@@ -9,12 +9,6 @@ public class CombatTests
 {
     static RCC_CarControllerV3 Me => Main3D.Instance.playerCar;
 
-    static List<RCC_CarControllerV3> Bots =>
-        Main3D.Instance.carsOnTrack.Select(c => c.GetComponent<RCC_CarControllerV3>()).Where(c => c.carCharacteristics.isBot).ToList();
-
-    static float Hp(Component car) =>
-        (float)typeof(Health).GetField("health", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(car.GetComponent<Health>());
-
     static float Factor => Me.carCharacteristics.damage / 10 + 1;
 
     /// <summary>A race in the given car; the bots stopped, silent and parked far off; the player in the middle facing +z.</summary>
@@ -26,23 +20,12 @@ public class CombatTests
             Play.Tap("call ChangeCarBTN#" + car + ".ChangeCar");
             Play.Wait(1.5f);
         }
-        List<RCC_CarControllerV3> bots = Bots;
-        for (int i = 0; i < bots.Count; i++)
-        {
-            bots[i].canControl = false;
-            bots[i].carCharacteristics.dontShoot = true;
-            Put(bots[i], 40 + 15 * i, -90);
-        }
-        Put(Me, 0, 0);
+        Play.Quiet();
+        List<RCC_CarControllerV3> bots = Play.Bots;
+        for (int i = 0; i < bots.Count; i++) Play.Put(bots[i], 40 + 15 * i, -90);
+        Play.Put(Me, 0, 0);
         Play.Wait(0.1f);
         return bots;
-    }
-
-    static void Put(Component car, float x, float z, float yaw = 0)
-    {
-        car.transform.position = new Vector3(x, 0, z);
-        car.transform.rotation = Quaternion.Euler(0, yaw, 0);
-        car.GetComponent<RCC_CarControllerV3>().RestartCar();
     }
 
     static void Hold(float seconds)
@@ -58,17 +41,17 @@ public class CombatTests
     public void HoldingFireHitsTheNearestCarInFrontAtTheWeaponsRateUntilReleased(string down, string up)
     {
         List<RCC_CarControllerV3> bots = Arena();
-        Put(bots[0], 0, 30);
-        Put(bots[1], 0, 40);
-        float near = Hp(bots[0]), far = Hp(bots[1]);
+        Play.Put(bots[0], 0, 30);
+        Play.Put(bots[1], 0, 40);
+        float near = Play.Hp(bots[0]), far = Play.Hp(bots[1]);
         Play.Tap(down);
         Play.Wait(0.5f);
         Assert.True(ShotBTN.isPress);
         Play.Tap(up);
         Play.Wait(1);
         Assert.False(ShotBTN.isPress);
-        Assert.Equal(near - 3 * Me.carCharacteristics.minigun.GetComponent<Minigun>().damageBullet * Factor, Hp(bots[0]), 3);
-        Assert.Equal(far, Hp(bots[1]));
+        Assert.Equal(near - 3 * Me.carCharacteristics.minigun.GetComponent<Minigun>().damageBullet * Factor, Play.Hp(bots[0]), 3);
+        Assert.Equal(far, Play.Hp(bots[1]));
     }
 
     [Theory]
@@ -80,10 +63,10 @@ public class CombatTests
     {
         RCC_CarControllerV3 bot = Arena()[0];
         Play.Tap("call ChangeWeaponBTN#" + weapon + ".ChangeWeapon");
-        Put(bot, x, z);
-        float before = Hp(bot);
+        Play.Put(bot, x, z);
+        float before = Play.Hp(bot);
         Hold(0.5f);
-        Assert.Equal(hit, Hp(bot) < before);
+        Assert.Equal(hit, Play.Hp(bot) < before);
     }
 
     [Theory]
@@ -94,27 +77,27 @@ public class CombatTests
     public void ABotFiresAtACarInFrontWithinRangeUnlessToldNotTo(float yaw, float z, bool dontShoot, bool hit)
     {
         RCC_CarControllerV3 bot = Arena()[0];
-        Put(bot, 0, z, yaw);
+        Play.Put(bot, 0, z, yaw);
         bot.carCharacteristics.dontShoot = dontShoot;
-        float before = Hp(Me);
+        float before = Play.Hp(Me);
         Play.Wait(0.5f);
-        Assert.Equal(hit, Hp(Me) < before);
+        Assert.Equal(hit, Play.Hp(Me) < before);
     }
 
     [Fact]
     public void AKilledBotIsCountedOnHudAndLeaderboardAndReplacedAtAFreeStartPoint()
     {
         RCC_CarControllerV3 bot = Arena()[0];
-        Put(bot, 0, 30);
-        bot.carHealth.TakeDamage(Hp(bot) - 1);
+        Play.Put(bot, 0, 30);
+        bot.carHealth.TakeDamage(Play.Hp(bot) - 1);
         Hold(0.1f);
         Assert.Equal(1, Dashboard.Instance.countEnemiesKill);
         Assert.Equal(1, Dashboard.Instance.countEnemiesKillInCurrentLevel);
         Assert.Equal(1, Prefs.GetIntPrefs(Prefs.allKillEnemiesCount));
         Assert.Contains("activeKillEnemiesLabel: 1", Play.Tap("look"));
         Assert.True(bot == null);
-        Assert.Equal(4, Bots.Count);
-        Vector3 spawn = Bots.Last().transform.position;
+        Assert.Equal(4, Play.Bots.Count);
+        Vector3 spawn = Play.Bots.Last().transform.position;
         Assert.Contains(Main3D.Instance.startPos, p => Vector3.Distance(p.transform.position, spawn) < 1);
     }
 
@@ -124,7 +107,7 @@ public class CombatTests
         List<RCC_CarControllerV3> bots = Arena();
         GameObject[] points = Main3D.Instance.startPos;
         RCC_CarControllerV3[] sitters = { Me, bots[0], bots[1], bots[2] };
-        for (int i = 0; i < 4; i++) Put(sitters[i], points[i].transform.position.x + 3, points[i].transform.position.z);
+        for (int i = 0; i < 4; i++) Play.Put(sitters[i], points[i].transform.position.x + 3, points[i].transform.position.z);
         bots[3].carHealth.TakeDamage(1e6f);
         bots[3].carHealth.TakeDamage(1e6f);
         Assert.Equal(1, Dashboard.Instance.countEnemiesKill);
@@ -140,7 +123,7 @@ public class CombatTests
         Arena();
         Slider slider = Dashboard.Instance.playerHealthSlider.GetComponent<Slider>();
         Me.carHealth.TakeDamage(Me.carHealth.maxHealth / 4);
-        Assert.Equal(Hp(Me) / Me.carHealth.maxHealth, slider.value, 3);
+        Assert.Equal(Play.Hp(Me) / Me.carHealth.maxHealth, slider.value, 3);
         Me.transform.rotation = Quaternion.Euler(0, 90, 70);
         Play.Tap("key T down");
         Me.carHealth.TakeDamage(1e6f);
@@ -154,7 +137,7 @@ public class CombatTests
         Assert.True(Me.gameObject.activeSelf);
         Play.Wait(3);
         Assert.False(Me.carHealth.isDestroy);
-        Assert.Equal(Me.carHealth.maxHealth, Hp(Me));
+        Assert.Equal(Me.carHealth.maxHealth, Play.Hp(Me));
         Assert.Equal(1f, slider.value);
         Assert.True(Vector3.Angle(Me.transform.up, Vector3.up) < 0.1f);
         Assert.True(ShotBTN.isPress);
@@ -190,22 +173,22 @@ public class CombatTests
     public void TheSelfGuidedRocketAimsAtTheEnemyAheadHitsItAndDropsItBeyond70OrOnSwitch()
     {
         RCC_CarControllerV3 bot = Arena()[0];
-        Put(bot, 0, 30);
+        Play.Put(bot, 0, 30);
         Play.Tap("call ChangeWeaponBTN#9.ChangeWeapon");
         Play.Wait(0.2f);
         SelfGuidedWeapon rocket = Me.carCharacteristics.selfGuidedRocket.GetComponent<SelfGuidedWeapon>();
         GameObject aim = AIMPosition.Instance.root;
         Assert.Same(bot.gameObject, rocket.SingleTarget);
         Assert.True(aim.activeSelf);
-        float before = Hp(bot);
+        float before = Play.Hp(bot);
         Hold(0.5f);
-        Assert.Equal(before - rocket.damageBullet * Factor, Hp(bot), 3);
-        Put(bot, 0, 65);
+        Assert.Equal(before - rocket.damageBullet * Factor, Play.Hp(bot), 3);
+        Play.Put(bot, 0, 65);
         Play.Wait(0.2f);
         Assert.True(Vector3.Distance(AIMPosition.Instance.mainCam3D.transform.position, bot.transform.position) > 70);
         Assert.Null(rocket.SingleTarget);
         Assert.False(aim.activeSelf);
-        Put(bot, 0, 30);
+        Play.Put(bot, 0, 30);
         Play.Wait(0.2f);
         Assert.True(aim.activeSelf);
         Play.Tap("call ChangeWeaponBTN#0.ChangeWeapon");
@@ -217,11 +200,11 @@ public class CombatTests
     public void TheRocketTargetsTheNearestVisibleEnemyInFront()
     {
         List<RCC_CarControllerV3> bots = Arena();
-        Put(bots[0], 0, -10);
-        Put(bots[1], 0, 15);
+        Play.Put(bots[0], 0, -10);
+        Play.Put(bots[1], 0, 15);
         bots[1].carCharacteristics.mainCollider.GetComponent<MeshRenderer>().enabled = false;
-        Put(bots[2], 0, 40);
-        Put(bots[3], 0, 30);
+        Play.Put(bots[2], 0, 40);
+        Play.Put(bots[3], 0, 30);
         Play.Tap("call ChangeWeaponBTN#9.ChangeWeapon");
         Play.Wait(0.2f);
         Assert.Same(bots[3].gameObject, Me.carCharacteristics.selfGuidedRocket.GetComponent<SelfGuidedWeapon>().SingleTarget);
@@ -231,7 +214,7 @@ public class CombatTests
     public void NitroDoublesTheTopSpeedForItsReloadTime()
     {
         Arena(1);
-        Put(Me, 0, -100);
+        Play.Put(Me, 0, -100);
         Play.Tap("call ChangeWeaponBTN#10.ChangeWeapon");
         SpecialCar8 nitro = Me.carCharacteristics.specialWeapon.GetComponent<SpecialCar8>();
         Play.Tap("axis Vertical 1");
@@ -252,14 +235,14 @@ public class CombatTests
     public void FlameBurnsOnlyTheCarInsideItsReachEachFrameWhileFireIsHeld(int car, int weapon)
     {
         List<RCC_CarControllerV3> bots = Arena(car);
-        Put(bots[0], 0, 5);
-        Put(bots[1], 0, 15);
+        Play.Put(bots[0], 0, 5);
+        Play.Put(bots[1], 0, 15);
         Play.Tap("call ChangeWeaponBTN#" + weapon + ".ChangeWeapon");
         Play.Wait(0.1f);
         SpecialCar9 flame = Me.carCharacteristics.specialWeapon?.GetComponent<SpecialCar9>();
         GameObject zone = flame != null ? flame.fireCollider : Me.carCharacteristics.firegun.GetComponent<Firegun>().fireCollider;
         ParticleSystem[] fires = flame != null ? new[] { flame.fire, flame.fire1, flame.fire2, flame.fire3 } : new ParticleSystem[0];
-        float near = Hp(bots[0]), far = Hp(bots[1]);
+        float near = Play.Hp(bots[0]), far = Play.Hp(bots[1]);
         Play.Tap("key T down");
         Play.Wait(1);
         Assert.True(zone.GetComponent<Collider>().enabled);
@@ -267,8 +250,8 @@ public class CombatTests
         if (flame != null) Assert.True(flame.firegunSource.isPlaying && flame.firegunSource.clip == flame.firegunClips[5]);
         Play.Tap("key T up");
         Play.Wait(0.1f);
-        Assert.InRange(near - Hp(bots[0]), 26 * Characteristics.fireDamage, 30 * Characteristics.fireDamage);
-        Assert.Equal(far, Hp(bots[1]));
+        Assert.InRange(near - Play.Hp(bots[0]), 26 * Characteristics.fireDamage, 30 * Characteristics.fireDamage);
+        Assert.Equal(far, Play.Hp(bots[1]));
         Assert.False(zone.GetComponent<Collider>().enabled);
         Assert.All(fires, f => Assert.False(f.emission.enabled));
         if (flame != null) Assert.False(flame.firegunSource.isPlaying);

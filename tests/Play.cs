@@ -1,7 +1,10 @@
 // Drives the real game as the start program joins it: its scene builders and prefabs, frames of a
 // fixed length, and taps made with the start program's own commands.
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -36,6 +39,34 @@ public static class Play
         Tap("call LevelChange.StartGame");
         Wait(1.5f);
         Assert.Equal(StartInitialiser.Instance._levelData.levelList[level].sceneName, Scene);
+    }
+
+    public static List<RCC_CarControllerV3> Bots
+    {
+        get { return Main3D.Instance.carsOnTrack.Select(c => c.GetComponent<RCC_CarControllerV3>()).Where(c => c.carCharacteristics.isBot).ToList(); }
+    }
+
+    /// <summary>The bots stand still and hold their fire.</summary>
+    public static void Quiet()
+    {
+        foreach (RCC_CarControllerV3 bot in Bots)
+        {
+            bot.canControl = false;
+            bot.carCharacteristics.dontShoot = true;
+        }
+    }
+
+    /// <summary>Puts a car, standing still, at a point, heading and tilt.</summary>
+    public static void Put(Component car, float x, float z, float heading = 0, float tilt = 0)
+    {
+        car.GetComponent<RCC_CarControllerV3>().RestartCar();
+        car.transform.position = new Vector3(x, 0, z);
+        car.transform.rotation = Quaternion.Euler(0, heading, tilt);
+    }
+
+    public static float Hp(Component car)
+    {
+        return (float)typeof(Health).GetField("health", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(car.GetComponent<Health>());
     }
 
     public static void Wait(float seconds) { Commands.Wait(seconds); }

@@ -3,20 +3,10 @@ using Xunit;
 
 public class RaceEndTests
 {
-    static void Quiet()
-    {
-        foreach (CarCharacteristics car in Object.FindObjectsOfType<CarCharacteristics>())
-        {
-            if (!car.isBot) continue;
-            car.dontShoot = true;
-            car.GetComponent<RCC_CarControllerV3>().canControl = false;
-        }
-    }
-
     /// <summary>The player's kills so far, then the countdown runs out and the window has faded in.</summary>
     static string Finish(int kills)
     {
-        Quiet();
+        Play.Quiet();
         Play.Tap("set Dashboard.countEnemiesKill " + kills);
         Play.Tap("set Dashboard.countEnemiesKillInCurrentLevel " + kills);
         Play.Tap("set Timer.timerValue 0");
@@ -128,7 +118,7 @@ public class RaceEndTests
     public void WindowFadesInStepByStepAndTakesInput()
     {
         Play.Race(0);
-        Quiet();
+        Play.Quiet();
         Play.Tap("set Timer.timerValue 0");
         Play.Wait(0.25f);
         Assert.DoesNotContain("titleLabel", Play.Tap("look"));

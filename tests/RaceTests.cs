@@ -11,7 +11,6 @@ public class RaceTests
 {
     static Main3D Main => Main3D.Instance;
     static RCC_CarControllerV3 Player => Main.playerCar;
-    static List<RCC_CarControllerV3> Bots => Main.carsOnTrack.Select(c => c.GetComponent<RCC_CarControllerV3>()).Where(c => c.carCharacteristics.isBot).ToList();
     static Controls Controls => Object.FindObjectOfType<Controls>();
     static string TimerText => Dashboard.Instance.activeTimerLabel.text;
 
@@ -27,15 +26,6 @@ public class RaceTests
         Play.Tap("call LevelChange.StartGame");
         for (int i = 0; i < 100 && Main3D.Instance == null; i++) Play.Wait(1f / 30);
         Assert.NotNull(Main3D.Instance);
-    }
-
-    static void Quiet()
-    {
-        foreach (var bot in Bots)
-        {
-            bot.canControl = false;
-            bot.carCharacteristics.dontShoot = true;
-        }
     }
 
     static void RealWait(double seconds)
@@ -59,10 +49,10 @@ public class RaceTests
         Assert.Equal(own.transform.position, Player.transform.position);
         Assert.True(Vector3.Distance(Player.transform.position + Player.transform.forward, own.direction.transform.position) < 39.01f);
         Assert.Same(Player.transform, RCC_Camera.Instance.playerCar);
-        Assert.Equal(points.Length - 1, Bots.Count);
+        Assert.Equal(points.Length - 1, Play.Bots.Count);
         Assert.Equal(points.Where(p => p != own.gameObject).Select(p => p.transform.position).OrderBy(p => p.x).ThenBy(p => p.z),
-            Bots.Select(b => b.transform.position).OrderBy(p => p.x).ThenBy(p => p.z));
-        Assert.All(Bots, b =>
+            Play.Bots.Select(b => b.transform.position).OrderBy(p => p.x).ThenBy(p => p.z));
+        Assert.All(Play.Bots, b =>
         {
             Assert.StartsWith("EnemyCar", b.name);
             Assert.True(b.rCC_AICarController.enabled);
@@ -106,7 +96,7 @@ public class RaceTests
         var allowed = new[] { "Minigun", "bigMinigun", "rocket1", "firegun" }.Take(weapons);
         Play.Start();
         Enter(level);
-        Assert.All(Bots, b =>
+        Assert.All(Play.Bots, b =>
         {
             Assert.InRange(b.carHealth.maxHealth, low, high - 0.01f);
             Assert.Contains(b.carCharacteristics._type.ToString(), allowed);
@@ -151,7 +141,7 @@ public class RaceTests
     public void BotsDriveTowardsTheirTargetsAndPickAgainWithinFiveSeconds()
     {
         Play.Race();
-        var bots = Bots;
+        var bots = Play.Bots;
         foreach (var bot in bots) bot.carCharacteristics.dontShoot = true;
         var first = bots.Select(b => b.rCC_AICarController.targetChase).ToList();
         var start = bots.Select(b => b.transform.position).ToList();
@@ -262,15 +252,15 @@ public class RaceTests
         Assert.Equal(0f, Time.timeScale);
         Assert.Equal(1f, SettingsWindow.Instance.fadeManager.alpha);
         Assert.False(TimerRuns());
-        Vector3 bot = Bots[0].transform.position;
+        Vector3 bot = Play.Bots[0].transform.position;
         Play.Wait(0.5f);
-        Assert.Equal(bot, Bots[0].transform.position);
+        Assert.Equal(bot, Play.Bots[0].transform.position);
         Play.Tap("call SettingsWindow.CloseSettings");
         Assert.Equal(1f, Time.timeScale);
         Assert.Equal(0f, SettingsWindow.Instance.fadeManager.alpha);
         Assert.True(TimerRuns());
         Play.Wait(0.5f);
-        Assert.NotEqual(bot, Bots[0].transform.position);
+        Assert.NotEqual(bot, Play.Bots[0].transform.position);
     }
 
     [Fact]
@@ -340,7 +330,7 @@ public class RaceTests
         Assert.Single(GameObject.FindGameObjectsWithTag("Player"), g => g.GetComponent<RCC_CarControllerV3>() != null);
         Assert.Equal(120 * 1.1f, Player.maxspeed, 3);
         Assert.Equal(1400 * 1.2f, Player.carHealth.maxHealth, 3);
-        Assert.Equal(4, Bots.Count);
+        Assert.Equal(4, Play.Bots.Count);
         Assert.Empty(Engine.Errors);
     }
 
@@ -348,7 +338,7 @@ public class RaceTests
     public void TheOtherRaceButtonsAndTheMinimap()
     {
         Play.Race();
-        Quiet();
+        Play.Quiet();
         Play.Tap("call Game.CloseInterface");
         Assert.False(Game.Instance.Interface.activeSelf);
         Play.Tap("call Game.OpenInterface");
