@@ -93,7 +93,6 @@ namespace UnityEngine
         public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
         public T[] GetComponents<T>() { return m_GameObject.GetComponents<T>(); }
         public T GetComponentInParent<T>() { return m_GameObject.GetComponentInParent<T>(); }
-        public T GetComponentInChildren<T>() { return m_GameObject.GetComponentInChildren<T>(); }
     }
 
     public class Behaviour : Component
@@ -110,7 +109,6 @@ namespace UnityEngine
                 Engine.EnabledChanged(this);
             }
         }
-        public bool isActiveAndEnabled { get { return m_Enabled && gameObject.activeInHierarchy; } }
     }
 
     public sealed class GameObject : Object
@@ -183,17 +181,6 @@ namespace UnityEngine
             for (Transform t = m_Transform; !(t is null); t = t.parent)
             {
                 T found = t.gameObject.GetComponent<T>();
-                if (found != null) return found;
-            }
-            return default(T);
-        }
-        public T GetComponentInChildren<T>()
-        {
-            T found = GetComponent<T>();
-            if (found != null) return found;
-            foreach (Transform child in m_Transform.children)
-            {
-                found = child.gameObject.GetComponentInChildren<T>();
                 if (found != null) return found;
             }
             return default(T);
