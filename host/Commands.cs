@@ -47,7 +47,7 @@ public static class Commands
                     Input.SetKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1]), words[2] == "down");
                     return "ok";
                 case "axis":
-                    Input.SetAxis(words[1], float.Parse(words[2], CultureInfo.InvariantCulture));
+                    Input.SetAxis(string.Join(" ", words[1..^1]), float.Parse(words[^1], CultureInfo.InvariantCulture));
                     return "ok";
                 case "look": return Look();
                 default: return "unknown command: " + words[0];

@@ -46,9 +46,12 @@ public static class Scenes
         start._AudioController.updateStateClips = Clips("updateState", 2).ToList();
         start._AudioController.startClips = Clips("start", 2).ToList();
         Fill(start._AudioController);
+        start._AudioController.changeWeaponInGameSource.clip = Art<AudioClip>("changeWeaponInGame");
+        start._AudioController.changeWeaponInMenuSource.clip = Art<AudioClip>("changeWeaponInMenu");
 
         Fill(Make<StartScene>("Loader")).loader.fillAmount = 0;
-        Make<InternetChecker>("InternetChecker");
+        // The page the check fetches is one served on this machine (CHECK_SERVER), never an outside one.
+        Make<InternetChecker>("InternetChecker").Server = Environment.GetEnvironmentVariable("CHECK_SERVER") ?? "http://127.0.0.1:8080/check_connection.html";
         Fill(Make<ScreenScript>("ScreenScript"));
     }
 
@@ -94,6 +97,7 @@ public static class Scenes
         board.leaderboardItemPrefab = Prefabs.LeaderboardRow;
         Fill(board);
         hub.m_NoAdsWindow = Popup<NoAdsWindow>("NoAdsWindow", canvas.transform);
+        Make<DeleteAdsTest>("DeleteAdsTest", canvas.transform);
 
         // The menu screen itself shows the play button, the settings button and the player's name.
         Transform screen = Make("MainScreen", canvas.transform).transform;

@@ -1,5 +1,6 @@
 // Stand-in for the Google Mobile Ads SDK: a banner ad (plain stand-in written from the game's
-// calls, not the SDK's code). A load finishes at once and raises OnAdLoaded; Show logs a line.
+// calls, not the SDK's code). A load finishes at once and raises OnAdLoaded; Show, Hide and Destroy
+// log a line.
 using System;
 using UnityEngine;
 
@@ -15,6 +16,7 @@ namespace GoogleMobileAds.Api {
         private AdPosition position;
         private bool isLoaded;
         private bool isDestroyed;
+        private bool isShown;
 
         public BannerView(string adUnitId, AdSize adSize, AdPosition position) {
             this.adUnitId = adUnitId;
@@ -33,14 +35,23 @@ namespace GoogleMobileAds.Api {
 
         public void Show() {
             if (isLoaded && !isDestroyed) {
+                isShown = true;
                 Debug.Log("Ad shown: banner " + adUnitId + " at " + position);
             }
         }
 
         public void Hide() {
+            if (isShown) {
+                isShown = false;
+                Debug.Log("Ad hidden: banner " + adUnitId);
+            }
         }
 
         public void Destroy() {
+            if (!isDestroyed) {
+                Debug.Log("Ad destroyed: banner " + adUnitId);
+            }
+            isShown = false;
             isDestroyed = true;
             isLoaded = false;
         }

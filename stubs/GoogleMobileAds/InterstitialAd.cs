@@ -1,6 +1,6 @@
 // Stand-in for the Google Mobile Ads SDK: a full-screen interstitial ad (plain stand-in written
 // from the game's calls, not the SDK's code). A load finishes at once and raises OnAdLoaded; Show
-// logs a line and uses the ad up, as the SDK does, so a new one must be loaded.
+// logs a line and uses the ad up, as the SDK does, so a new one must be loaded; Destroy logs a line.
 using System;
 using UnityEngine;
 
@@ -42,6 +42,9 @@ namespace GoogleMobileAds.Api {
         }
 
         public void Destroy() {
+            if (!isDestroyed) {
+                Debug.Log("Ad destroyed: interstitial " + adUnitId);
+            }
             isDestroyed = true;
             isLoaded = false;
         }

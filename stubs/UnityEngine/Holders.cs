@@ -7,7 +7,11 @@ namespace UnityEngine
     public class Sprite : Object { }
     public class Font : Object { }
     public class Material : Object { }
-    public class AudioClip : Object { }
+    /// <summary>A blank placeholder: one second of silence.</summary>
+    public class AudioClip : Object
+    {
+        public float length { get { return 1f; } }
+    }
 
     public class Renderer : Component
     {
@@ -53,10 +57,15 @@ namespace UnityEngine
         public AudioClip clip;
         public bool loop;
         public Audio.AudioMixerGroup outputAudioMixerGroup;
-        public bool isPlaying { get; private set; }
+        bool playing;
+        float startedAt;
 
-        public void Play() { isPlaying = clip != null; }
-        public void Stop() { isPlaying = false; }
+        /// <summary>Until the clip's end, in real time; a looping source plays until stopped.</summary>
+        public bool isPlaying { get { return playing && (loop || Time.unscaledTime - startedAt < clip.length); } }
+
+        /// <summary>Plays the clip from its start, also when it was playing.</summary>
+        public void Play() { playing = clip != null; startedAt = Time.unscaledTime; }
+        public void Stop() { playing = false; }
     }
 
     /// <summary>A perspective camera (or orthographic) with the screen's aspect; viewport runs 0..1.</summary>

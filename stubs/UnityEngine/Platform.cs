@@ -15,6 +15,7 @@ namespace UnityEngine
         public static float unscaledDeltaTime { get; private set; }
         /// <summary>Scaled seconds since the start; WaitForSeconds and delayed Destroy count on it.</summary>
         public static float time { get; private set; }
+        public static float unscaledTime { get; private set; }
         public static float realtimeSinceStartup { get { return (float)clock.Elapsed.TotalSeconds; } }
 
         internal static void Advance(float unscaled)
@@ -22,8 +23,9 @@ namespace UnityEngine
             unscaledDeltaTime = unscaled;
             deltaTime = unscaled * timeScale;
             time += deltaTime;
+            unscaledTime += unscaled;
         }
-        internal static void Reset() { timeScale = 1f; time = deltaTime = unscaledDeltaTime = 0f; }
+        internal static void Reset() { timeScale = 1f; time = unscaledTime = deltaTime = unscaledDeltaTime = 0f; }
     }
 
     public static class SleepTimeout
@@ -84,7 +86,7 @@ namespace UnityEngine
     /// <summary>A real HTTP GET in the background; text is empty when it fails.</summary>
     public class WWW : IDisposable
     {
-        static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
+        static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromMinutes(1) };
         readonly Task<string> request;
 
         public WWW(string url)
