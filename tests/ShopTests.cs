@@ -117,6 +117,7 @@ public class ShopTests
         Assert.Equal(1, Count(log, "Ads initialised"));
         Assert.Equal(shows, Count(log, "load bottom banner"));
         Assert.Equal(shows, Count(log, "Ad shown: banner"));
+        Assert.Equal(shows, Count(log, "HandleInterstitialLoaded"));
         Assert.Equal(0, Count(log, "Ad shown: interstitial"));
         log = Log(() =>
         {
