@@ -85,6 +85,7 @@ public static class Scenes
         hub.m_LevelWindow = Popup<LevelChange>("LevelChange", canvas.transform);
         var settings = Popup<Settings>("Settings", canvas.transform);
         settings.changeBtns = ControlButtons(settings.transform);
+        settings.restoreLabel.transform.SetParent(settings.restorePurchaseBtn.transform, false);
         hub.m_NameWindow = Popup<NickName>("NickName", canvas.transform);
         for (int i = 0; i < 4; i++)
         {
@@ -164,6 +165,7 @@ public static class Scenes
         GameObject minimap = Make("MinimapCamera");
         minimap.AddComponent<Camera>();
         minimap.AddComponent<MinimapCamera>();
+        Fill(Make<Radar>("Radar", canvas.transform));
 
         var game = Fill(Make<Game>("Game", canvas.transform));
         for (int car = 0; car < Prefabs.PlayerCars.Count; car++) Make<ChangeCarBTN>("ChangeCarBTN" + car, game.Interface.transform).carId = car;

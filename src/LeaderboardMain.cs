@@ -119,7 +119,7 @@ public class LeaderboardMain : PopupBase
             leaderboardItem.transform.SetParent(leaderboardList.transform);
 
             leaderboardItem.id = id;
-            leaderboardItem.idlabel.text = id.ToString();
+            leaderboardItem.idlabel.text = (id + 1).ToString();
             leaderboardItem.nameLabel.text = item.namePlayer;
             leaderboardItem.killLabel.text = item.value.ToString();
             if (item.player == true)

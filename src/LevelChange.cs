@@ -122,7 +122,7 @@ public class LevelChange : PopupBase
         if (isLock)
         {
             currentLevelLock = true;
-            discriptionLabel.text = Words.GetWords("forOpenLevel").ToUpper() + " " + StartInitialiser.Instance._levelData.levelList[_id].killEnemiesToOpenLevel.ToString() + " " + Words.GetWords("forOpenLevel2").ToUpper();
+            discriptionLabel.text = Words.GetWords("forOpenLevel").ToUpper() + " " + StartInitialiser.Instance._levelData.levelList[_id - 1].killEnemiesToOpenLevel.ToString() + " " + Words.GetWords("forOpenLevel2").ToUpper();
             canPlay = false;
             playLabelInLevelChange.color = new Color(playLabelInLevelChange.color.r, playLabelInLevelChange.color.g, playLabelInLevelChange.color.b, 0.5f);
         }

@@ -84,7 +84,7 @@ public class MenuTests : IDisposable
     }
 
     [Theory]
-    [InlineData(1, false, "TO OPEN THE LEVEL, DESTROY 3 ENEMIES ON THE PREVIOUS LEVEL", false)]
+    [InlineData(1, false, "TO OPEN THE LEVEL, DESTROY 2 ENEMIES ON THE PREVIOUS LEVEL", false)]
     [InlineData(5, false, "COMING SOON", false)]
     [InlineData(0, false, "DESTROY 3 ENEMIES TO GET A BONUS", true)]
     [InlineData(0, true, "BONUS ALREADY RECEIVED", true)]
@@ -212,7 +212,7 @@ public class MenuTests : IDisposable
             Assert.Equal(kills.OrderByDescending(k => k), kills);
             for (int i = 0; i < rows.Count; i++)
             {
-                Assert.Equal(i.ToString(), rows[i].idlabel.text);
+                Assert.Equal((i + 1).ToString(), rows[i].idlabel.text);
                 Assert.Equal(i % 2 == 1, rows[i].back.GetComponent<Image>().enabled);
                 Assert.Equal(rows[i].player, rows[i].playerBack.activeSelf);
             }
