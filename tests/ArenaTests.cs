@@ -11,13 +11,14 @@ public class ArenaTests
     static float Tilt(RCC_CarControllerV3 car) { return car.transform.eulerAngles.z; }
     static T[] All<T>() where T : Object { return Object.FindObjectsOfType<T>(); }
 
-    /// <summary>The race with the bots stopped, not shooting, parked far from everything, and no
-    /// spark left from their first shots.</summary>
+    /// <summary>The race with the bots stopped, not shooting, parked far from everything, the player
+    /// back on its start point, and no spark left from their first shots.</summary>
     static void QuietRace()
     {
         Play.Race();
         Play.Quiet();
         for (int i = 1; i < 5; i++) Play.Put(Bot(i), -90, -90 + 8 * i);
+        Play.Put(Player, 0, 40, 180);
         Play.Wait(0.6f);
     }
 

@@ -46,9 +46,10 @@ public static class Play
         get { return Main3D.Instance.carsOnTrack.Select(c => c.GetComponent<RCC_CarControllerV3>()).Where(c => c.carCharacteristics.isBot).ToList(); }
     }
 
-    /// <summary>The bots stand still and hold their fire.</summary>
+    /// <summary>The bots stand still and hold their fire; auto drive is off, so the player's car stands until driven.</summary>
     public static void Quiet()
     {
+        Characteristics.isAutoDrive = false;
         foreach (RCC_CarControllerV3 bot in Bots)
         {
             bot.canControl = false;

@@ -220,12 +220,16 @@ public class RaceTests
     [InlineData(typeControl.buttonsAutoShot, false, true, false)]
     [InlineData(typeControl.buttonAutogas, false, false, true)]
     [InlineData(typeControl.joysticStatic, true, false, false)]
-    public void EachLayoutTypeSetsItsInputFlags(typeControl type, bool joystick, bool autoshot, bool autogas)
+    public void EachLayoutTypeSetsItsInputFlagsAndAutoGasOrAutoDriveDrivesTheCar(typeControl type, bool joystick, bool autoshot, bool autogas)
     {
+        float Ahead() { Play.Put(Player, 0, 0); Play.Wait(0.5f); return Player.transform.position.z; }
         Play.Race();
+        Assert.True(Ahead() > 1);
+        Play.Quiet();
         Controls.controlsList[0].GetComponent<TypeControls>().currentTypeControl = type;
         Play.Tap("call Controls.ChangeControl");
         Assert.Equal((joystick, autoshot, autogas), (Controls.isJoistick, Controls.autoshot, Controls.autogas));
+        Assert.Equal(autogas, Ahead() > 1);
     }
 
     [Fact]

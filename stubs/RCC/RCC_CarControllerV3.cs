@@ -68,7 +68,8 @@ public class RCC_CarControllerV3 : MonoBehaviour {
         if (ai != null && ai.enabled) {
             return;
         }
-        Drive(Input.GetAxis("Vertical"), Input.GetAxis("Horizontal"));
+        // Auto drive and the auto-gas layout hold the gas fully forward; steering stays the player's.
+        Drive(Characteristics.isAutoDrive || Controls.autogas ? 1f : Input.GetAxis("Vertical"), Input.GetAxis("Horizontal"));
     }
 
     /// <summary>
