@@ -26,6 +26,7 @@ public static class Prefabs
             var mine = Build.Make<MineObject>("Mine");
             mine.explosion = Explosion;
             mine.gameObject.AddComponent<BoxCollider>();
+            mine.gameObject.AddComponent<SpecialDamage>();
             mine.gameObject.AddComponent<MeshRenderer>();
             Mine = mine.gameObject;
 

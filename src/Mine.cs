@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// The tnt slot: each shot drops a mine a few units behind the car, at most fireRate a second.
-/// The mine knows its car.
+/// The mine knows its car and the damage it does, upgraded as a gun hit is.
 /// </summary>
 public class Mine : Gun {
     public GameObject mine;
@@ -18,5 +18,6 @@ public class Mine : Gun {
         Transform car = _parent.transform;
         GameObject newMine = Instantiate(mine, car.position - car.forward * dropDistance, Quaternion.identity);
         newMine.GetComponent<MineObject>().car = _parent.gameObject;
+        newMine.GetComponent<SpecialDamage>().specialDamage = damageBullet * (_parent.damage / 10 + 1);
     }
 }

@@ -29,6 +29,12 @@ public class MineObject : MonoBehaviour
     {
         GameObject go = (GameObject)Instantiate(explosion, transform.position, transform.rotation);
         go.transform.position = transform.position;
+        // Every car within the radius takes the mine's damage; the push is the explosion's.
+        foreach (Collider hit in Physics.OverlapSphere(transform.position, radius))
+        {
+            if (hit.GetComponent<FindParent>() != null)
+                hit.GetComponent<FindParent>()._parent.carHealth.TakeDamage(GetComponent<SpecialDamage>().specialDamage);
+        }
         // The mine is removed so it can only explode once.
         Destroy(gameObject);
     }

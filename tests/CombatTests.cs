@@ -230,13 +230,16 @@ public class CombatTests
     }
 
     [Theory]
-    [InlineData(2, 10)]
-    [InlineData(0, 8)]
-    public void FlameBurnsOnlyTheCarInsideItsReachEachFrameWhileFireIsHeld(int car, int weapon)
+    [InlineData(2, 10, 0)]
+    [InlineData(2, 10, 90)]
+    [InlineData(0, 8, 0)]
+    public void FlameBurnsOnlyTheCarInsideItsReachEachFrameWhileFireIsHeld(int car, int weapon, float heading)
     {
         List<RCC_CarControllerV3> bots = Arena(car);
-        Play.Put(bots[0], 0, 5);
-        Play.Put(bots[1], 0, 15);
+        Vector3 ahead = Quaternion.Euler(0, heading, 0) * Vector3.forward;
+        Play.Put(Me, 0, 0, heading);
+        Play.Put(bots[0], 9 * ahead.x, 9 * ahead.z, heading);
+        Play.Put(bots[1], 15 * ahead.x, 15 * ahead.z, heading);
         Play.Tap("call ChangeWeaponBTN#" + weapon + ".ChangeWeapon");
         Play.Wait(0.1f);
         SpecialCar9 flame = Me.carCharacteristics.specialWeapon?.GetComponent<SpecialCar9>();
@@ -258,16 +261,26 @@ public class CombatTests
     }
 
     [Fact]
-    public void TheTntSlotDropsAMineBehindTheCarThatArmsAfterASecond()
+    public void TheTntSlotDropsAMineBehindTheCarThatOnceArmedHurtsEveryCarWithinFive()
     {
-        Arena();
+        List<RCC_CarControllerV3> bots = Arena();
         Play.Tap("call ChangeWeaponBTN#6.ChangeWeapon");
         Hold(0.1f);
         MineObject mine = Object.FindObjectsOfType<MineObject>().Single();
         Assert.Same(Me.gameObject, mine.car);
         Assert.True(Vector3.Distance(new Vector3(0, 0, -4), mine.transform.position) < 0.01f);
+        float near = Play.Hp(bots[0]), far = Play.Hp(bots[1]), me = Play.Hp(Me);
+        Play.Put(bots[0], 0, -4);
+        Play.Wait(0.1f);
         Assert.False(Play.Show<bool>("MineObject.canExplosion"));
+        Assert.Equal(near, Play.Hp(bots[0]));
+        Play.Put(bots[0], 0, -30);
+        Play.Put(bots[1], 10, -4);
         Play.Wait(1);
-        Assert.True(Play.Show<bool>("MineObject.canExplosion"));
+        Play.Put(bots[0], 0, -4);
+        Play.Wait(0.1f);
+        Assert.True(mine == null);
+        float damage = Me.carCharacteristics.tnt.GetComponent<Mine>().damageBullet * Factor;
+        Assert.Equal((near - damage, me - damage, far), (Play.Hp(bots[0]), Play.Hp(Me), Play.Hp(bots[1])));
     }
 }

@@ -1,4 +1,4 @@
-// A plain stand-in for the Unity engine's physics: boxes are axis-aligned (rotation ignored), spheres
+// A plain stand-in for the Unity engine's physics: a turned box counts as the world box that holds it, spheres
 // are spheres, bodies move by their velocity. Overlapping pairs where one side has a Rigidbody get
 // the trigger or collision messages; nothing pushes back.
 using System;
@@ -73,7 +73,12 @@ namespace UnityEngine
         internal override Vector3 Center { get { return transform.TransformPoint(center); } }
         internal override Vector3 Extents
         {
-            get { Vector3 s = transform.lossyScale; return new Vector3(Math.Abs(s.x * size.x), Math.Abs(s.y * size.y), Math.Abs(s.z * size.z)) * 0.5f; }
+            get
+            {
+                Vector3 e = Vector3.Scale(transform.lossyScale, size) * 0.5f;
+                Vector3 x = transform.right * e.x, y = transform.up * e.y, z = transform.forward * e.z;
+                return new Vector3(Math.Abs(x.x) + Math.Abs(y.x) + Math.Abs(z.x), Math.Abs(x.y) + Math.Abs(y.y) + Math.Abs(z.y), Math.Abs(x.z) + Math.Abs(y.z) + Math.Abs(z.z));
+            }
         }
         internal override bool IsSphere { get { return false; } }
     }
