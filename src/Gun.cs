@@ -85,10 +85,15 @@ public class Gun : MonoBehaviour {
         return nearest;
     }
 
+    /// <summary>The damage of one hit with the owner's upgrade, the rule InitiateCar uses.</summary>
+    protected float UpgradedDamage {
+        get { return damageBullet * (_parent.damage / 10 + 1); }
+    }
+
     protected void HitCar(GameObject car) {
         if (_parent.spark != null) {
             Instantiate(_parent.spark, car.transform.position, Quaternion.identity);
         }
-        car.GetComponent<Health>().TakeDamage(damageBullet * (_parent.damage / 10 + 1));
+        car.GetComponent<Health>().TakeDamage(UpgradedDamage);
     }
 }

@@ -18,6 +18,6 @@ public class Mine : Gun {
         Transform car = _parent.transform;
         GameObject newMine = Instantiate(mine, car.position - car.forward * dropDistance, Quaternion.identity);
         newMine.GetComponent<MineObject>().car = _parent.gameObject;
-        newMine.GetComponent<SpecialDamage>().specialDamage = damageBullet * (_parent.damage / 10 + 1);
+        newMine.GetComponent<SpecialDamage>().specialDamage = UpgradedDamage;
     }
 }
