@@ -18,7 +18,8 @@ public class AI_myController : MonoBehaviour {
     IEnumerator IE_FindTarget()
     {
         yield return new WaitForSeconds(Random.Range(1f, 5f));
-        if (target != null)
+        // A chased car may be destroyed meanwhile, so the bot picks again all the same.
+        if (aiCarController != null)
         {
             FindTarget();
             StartCoroutine(IE_FindTarget());
@@ -45,13 +46,13 @@ public class AI_myController : MonoBehaviour {
             {
                 aiCarController.targetChase = Main3D.Instance.playerCar.transform;
             }
-            if (aiCarController.targetChase == gameObject.transform || target == oldTarget)
+            if (aiCarController.targetChase == gameObject.transform || aiCarController.targetChase == oldTarget)
             {
                 FindTarget();
                 return;
             }
+            oldTarget = aiCarController.targetChase;
             target = oldTarget;
-            target = null;
         }
         else
         {

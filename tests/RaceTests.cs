@@ -163,6 +163,12 @@ public class RaceTests
             }
         }
         Assert.All(picked, Assert.True);
+        Transform Chased() => bots[0].rCC_AICarController.targetChase;
+        for (int i = 0; i < 20 && !bots.Any(b => b.transform == Chased()); i++) bots[0].aI_MyController.FindTarget();
+        Assert.Contains(bots, b => b.transform == Chased());
+        Chased().GetComponent<Health>().TakeDamage(1e6f);
+        Play.Wait(5.1f);
+        Assert.True(Chased() != null);
     }
 
     [Fact]
