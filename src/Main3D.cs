@@ -132,6 +132,7 @@ public class Main3D : MonoBehaviour {
         // lies within 10 units of it.
         int i = Random.Range(0, startPos.Length);
         Collider[] hitColliders = Physics.OverlapSphere(startPos[i].transform.position, 10.0f);
+        canSpawn = true;
         for (int j = 0; j < hitColliders.Length; j++) {
             if (hitColliders[j].tag == "Player" || hitColliders[j].tag == "enemie") {
                 canSpawn = false;
@@ -160,10 +161,15 @@ public class Main3D : MonoBehaviour {
             newCar.transform.LookAt(startPos[i].GetComponent<StartPosition>().direction.transform.position);
             StartCoroutine(StartEngine(newCar));
         } else {
-            // Otherwise it retries at another random point through a new call. Each attempt adds a
-            // stack frame until a free point turns up.
-            CreateBotCar();
+            // Otherwise it retries at another random point on the next frame, when the cars have
+            // moved.
+            StartCoroutine(DelayToCreateBotCar());
         }
+    }
+
+    private IEnumerator DelayToCreateBotCar() {
+        yield return null;
+        CreateBotCar();
     }
 
     public void ToMenu() {

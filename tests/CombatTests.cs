@@ -102,19 +102,18 @@ public class CombatTests
     }
 
     [Fact]
-    public void ABotIsCountedOnceAndItsReplacementTakesTheOnlyStartPointWithNoCarNear()
+    public void ABotIsCountedOnceAndItsReplacementWaitsForAStartPointWithNoCarNear()
     {
         List<RCC_CarControllerV3> bots = Arena();
         GameObject[] points = Main3D.Instance.startPos;
-        RCC_CarControllerV3[] sitters = { Me, bots[0], bots[1], bots[2] };
-        for (int i = 0; i < 4; i++) Play.Put(sitters[i], points[i].transform.position.x + 3, points[i].transform.position.z);
+        RCC_CarControllerV3[] sitters = { Me, bots[0], bots[1], bots[2], bots[3] };
+        for (int i = 0; i < 5; i++) Play.Put(sitters[i], points[i].transform.position.x + 3, points[i].transform.position.z);
         bots[3].carHealth.TakeDamage(1e6f);
         bots[3].carHealth.TakeDamage(1e6f);
         Assert.Equal(1, Dashboard.Instance.countEnemiesKill);
         Assert.Equal(1, Prefs.GetIntPrefs(Prefs.allKillEnemiesCount));
+        for (int f = 0; f < 30 && Main3D.Instance.carsOnTrack.Count < 5; f++) Play.Wait(1f / 30);
         Assert.Equal(points[4].transform.position, Main3D.Instance.carsOnTrack.Last().transform.position);
-        Play.Wait(0.1f);
-        Assert.Equal(5, Main3D.Instance.carsOnTrack.Count);
     }
 
     [Fact]
