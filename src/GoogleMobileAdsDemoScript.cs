@@ -153,6 +153,7 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour
 
         // Called when the user returned from the app after an ad click.
         this.interstitial.OnAdClosed += this.HandleInterstitialClosed;
+        this.interstitial.OnAdClosed += this.HandleInterstitialClosing;
 
         // Called when the ad click caused the user to leave the application.
         this.interstitial.OnAdLeavingApplication += this.HandleInterstitialLeftApplication;
@@ -240,6 +241,7 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour
             {
                 if (!interstitial.IsLoaded())
                 {
+                    interstitial.Destroy();
                     RequestInterstitial();
                 }
             }

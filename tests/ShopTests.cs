@@ -128,6 +128,7 @@ public class ShopTests
             Play.Tap("call GoogleMobileAdsDemoScript.ShowInterstitial");
         });
         Assert.Equal(shows, Count(log, "Ad shown: interstitial"));
+        Assert.Equal(shows, Count(log, "HandleInterstitialClosing"));
         log = Log(() =>
         {
             Commands.Wait(2, 1);
@@ -165,6 +166,6 @@ public class ShopTests
     {
         var label = new GameObject("price").AddComponent<UnityEngine.UI.Text>();
         ConvertString.PriceLabel(label.gameObject, price);
-        Assert.Equal(text, label.text.Trim());
+        Assert.Equal(text, label.text);
     }
 }

@@ -32,6 +32,12 @@ namespace GoogleMobileAds.Api {
             }
         }
 
+        protected void Closed() {
+            if (OnAdClosed != null) {
+                OnAdClosed(this, EventArgs.Empty);
+            }
+        }
+
         public void Destroy() {
             if (!isDestroyed) {
                 Debug.Log("Ad destroyed: " + kind + " " + adUnitId);
