@@ -28,7 +28,7 @@ public class Prefs : MonoBehaviour {
     public static string musicVolume = "musicVolume";        // громкость музыки
 
     public static string typeMainWeapon = "typeMainWeapon";
-    public static string typeSecondWeapon = "typeMainWeapon";
+    public static string typeSecondWeapon = "typeSecondWeapon";
 
     public static string iapDescription = "no ads";
 
