@@ -63,9 +63,10 @@ public class InternetChecker : MonoBehaviour
                 yield return null;
             }
 
-            // On timeout internetState keeps its previous value, and listeners receive that value.
+            // A timeout counts as offline.
             if (failed)
             {
+                internetState = false;
                 www.Dispose();
             }
             else
@@ -80,6 +81,7 @@ public class InternetChecker : MonoBehaviour
                 {
                     internetState = true;
                 }
+                www.Dispose();
             }
 
             if (internetState)

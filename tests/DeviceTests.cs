@@ -47,7 +47,7 @@ public class DeviceTests : IDisposable
     }
 
     [Fact]
-    public void TheInternetCheckTellsWhetherThePageAnswersWithTextAndKeepsItsLastWordWhenItTimesOut()
+    public void TheInternetCheckTellsWhetherThePageAnswersWithTextAndCountsATimeoutAsOffline()
     {
         int port = FreePort(), closed = FreePort();
         var hang = new ManualResetEventSlim();
@@ -93,9 +93,8 @@ public class DeviceTests : IDisposable
             }
             string page = "http://127.0.0.1:" + port;
             Assert.True(Reach(page + "/text"));
-            Assert.True(Reach(page + "/slow"));
-            Assert.False(Reach(page + "/empty"));
             Assert.False(Reach(page + "/slow"));
+            Assert.False(Reach(page + "/empty"));
             Assert.True(Reach(page + "/text"));
             Assert.False(Reach("http://127.0.0.1:" + closed + "/text"));
         }
