@@ -11,7 +11,7 @@ public class ConvertString : MonoBehaviour {
 			if (_price == 0)
 				label.GetComponent<Text>().text = "0";
 			else
-				label.GetComponent<Text>().text = string.Format("{0:### ### ### ###}", _price);
+				label.GetComponent<Text>().text = string.Format("{0:### ### ### ###}", _price).Trim();
 		}
 	}
 }

@@ -18,7 +18,7 @@ public class HealthRecovery : MonoBehaviour {
     // Start is called before the first frame update
     void Start () {
         yRotation = 0;
-        yRotation = root.transform.localRotation.y;
+        yRotation = root.transform.localEulerAngles.y;
     }
 
     // Update is called once per frame

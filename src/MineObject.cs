@@ -35,7 +35,9 @@ public class MineObject : MonoBehaviour
             if (hit.GetComponent<FindParent>() != null)
                 hit.GetComponent<FindParent>()._parent.carHealth.TakeDamage(GetComponent<SpecialDamage>().specialDamage);
         }
-        // The mine is removed so it can only explode once.
+        // The mine is disarmed and removed so it can only explode once, though Destroy waits for
+        // the end of the frame.
+        canExplosion = false;
         Destroy(gameObject);
     }
 

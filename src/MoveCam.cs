@@ -30,9 +30,10 @@ using System.Collections;
          {
              _isPress = true;
  
-             StopCoroutine(Delay());
+             canMove = false;
+             StopCoroutine("Delay");
  
-             StartCoroutine(Delay());
+             StartCoroutine("Delay");
          }
          else
          {

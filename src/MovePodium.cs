@@ -28,9 +28,10 @@ using System.Collections;
          {
              _isPress = true;
  
-             StopCoroutine(Delay());
+             canMove = false;
+             StopCoroutine("Delay");
  
-             StartCoroutine(Delay());
+             StartCoroutine("Delay");
          }
          else
          {

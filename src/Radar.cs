@@ -7,7 +7,7 @@ public class Radar : MonoBehaviour {
 
     private void Start() {
         zRotation = 0;
-        zRotation = spinner.transform.localRotation.z;
+        zRotation = spinner.transform.localEulerAngles.z;
     }
 
     private void Update() {

@@ -50,7 +50,7 @@ public class StartScene : MonoBehaviour
         while (!async.isDone)
         {
             float p = async.progress;
-            loader.fillAmount = progress + p / (1f - progress);
+            loader.fillAmount = progress + p * (1f - progress);
             percentLabel.text = string.Format("{0:0}", loader.fillAmount * 100f) + "%";
             if (p >= 0.9f)
             {
