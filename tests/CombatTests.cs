@@ -113,6 +113,7 @@ public class CombatTests
         Assert.Equal(1, Dashboard.Instance.countEnemiesKill);
         Assert.Equal(1, Prefs.GetIntPrefs(Prefs.allKillEnemiesCount));
         for (int f = 0; f < 30 && Main3D.Instance.carsOnTrack.Count < 5; f++) Play.Wait(1f / 30);
+        Assert.Equal(5, Main3D.Instance.carsOnTrack.Count);
         Assert.Equal(points[4].transform.position, Main3D.Instance.carsOnTrack.Last().transform.position);
     }
 
